@@ -404,6 +404,8 @@ public class Scene
                 p.Item1 + ": " + (p.Item2.current == FigureGroup.FigureForm.NONE ? "-" : p.Item2.current + " " + p.Item2.currentColorNode.ToString().ToLowerInvariant()))));
         }
         if (gameOver.gameObject.activeSelf) s.AppendLine("game over: score " + core.gm_score_label.text + "   best " + core.gm_best_score_label.text);
+        var effects = UnityEngine.Object.FindObjectsOfType<ObjectDestroy>().GroupBy(e => e.name).Select(g => g.Key.Replace("(Clone)", "") + " x" + g.Count());
+        if (effects.Any()) s.AppendLine("effects: " + string.Join(", ", effects));
         if (unicorn.gameObject.activeSelf) s.AppendLine("unicorn at " + (Vector2)unicorn.transform.position);
         if (ads.banner1 != null && ads.banner1.IsOnScreen) s.AppendLine("ad banner on screen");
         return s.ToString();

@@ -376,6 +376,8 @@ public class Core : MonoBehaviour
 
 	public void UpdatePanelScoreGUI ()
 	{
+		gm_score_label.text = string.Empty + score;
+		gm_best_score_label.text = string.Empty + best_score;
 		SaveManager.GetInstance().SM_setBestScore(best_score);
 	}
 

@@ -355,13 +355,13 @@ public class GeneratorMap : MonoBehaviour {
 
         ChackChangeColorMap();
 
-        // Above 700 points each shape gets a random colour from Range(1, 7), which can include
-        // GREY. At 700 or below, all three use the board colour.
+        // Above 700 points each shape gets a random colour from Range(2, 9), GREEN up to RED. At
+        // 700 or below, all three use the board colour.
         if (Core.GetInstance().score > 700)
         {
-            figure_group_left.currentColorNode = (ColorNode)UnityEngine.Random.Range(1, 7);
-            figure_group_bottom.currentColorNode = (ColorNode)UnityEngine.Random.Range(1, 7);
-            figure_group_right.currentColorNode = (ColorNode)UnityEngine.Random.Range(1, 7);
+            figure_group_left.currentColorNode = (ColorNode)UnityEngine.Random.Range(2, 9);
+            figure_group_bottom.currentColorNode = (ColorNode)UnityEngine.Random.Range(2, 9);
+            figure_group_right.currentColorNode = (ColorNode)UnityEngine.Random.Range(2, 9);
         }
         else
         {

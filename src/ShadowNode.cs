@@ -44,7 +44,7 @@ public class ShadowNode : MonoBehaviour {
         if (nodeEl.map_pos_y == 9 && nodeEl.map_pos_x == 9                              || 
             (nodeEl.map_pos_y < 9 && nodeEl.map_pos_x < 9 && map[nodeEl.map_pos_x, nodeEl.map_pos_y + 1].isLock == false && map[nodeEl.map_pos_x + 1, nodeEl.map_pos_y].isLock == false) || 
             (nodeEl.map_pos_y < 9 && nodeEl.map_pos_x == 9 && map[nodeEl.map_pos_x, nodeEl.map_pos_y + 1].isLock == false)               || 
-            (nodeEl.map_pos_y == 9 && nodeEl.map_pos_x > 0 && map[nodeEl.map_pos_x + 1, nodeEl.map_pos_y].isLock == false)
+            (nodeEl.map_pos_y == 9 && nodeEl.map_pos_x < 9 && map[nodeEl.map_pos_x + 1, nodeEl.map_pos_y].isLock == false)
             
         ) {
             in_top_right_angle.enabled = true;
@@ -129,6 +129,10 @@ public class ShadowNode : MonoBehaviour {
     }
 
     public void SetAlpha(float _val) {
+        foreach (SpriteRenderer r in new SpriteRenderer[] { bottom_center, right_center, left_center, top_center, in_top_right_angle,
+                                                            in_bottom_left_angle, top_left_angle, top_right_angle, right_top_angle, bottom_right_angle }) {
+            r.color = new Color(r.color.r, r.color.g, r.color.b, _val);
+        }
     }
 
 }

@@ -33,6 +33,7 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position); }
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
         public static void Destroy(Object obj, float t) { Engine.After(t, null, () => Engine.Destroy(obj)); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return System.Linq.Enumerable.ToArray(Engine.Live<T>()); }
     }
 
     public class GameObject : Object
