@@ -87,7 +87,11 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
     public void ResetLeaderBoard(string leaderboardId) { board.best = null; }
 
-    public void LoadLeaderBoards() { }
+    public void LoadLeaderBoards()
+    {
+        Later(() => ActionLeaderboardsLoaded?.Invoke(new GooglePlayResult { IsSucceeded = true }));
+    }
+
     public void RetrieveDeviceGoogleAccounts() { }
     public void LoadToken() { }
     public void ShowLeaderBoardsUI() { }

@@ -181,12 +181,15 @@ namespace UnityEngine
             return copy;
         }
 
+        // [NonSerialized] marks the engine's own state, which a copy does not take.
+#pragma warning disable SYSLIB0050
         static void CopyFields(object from, object to, Dictionary<object, object> map)
         {
             for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && !f.IsInitOnly) f.SetValue(to, MapValue(f.GetValue(from), map));
+                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly) f.SetValue(to, MapValue(f.GetValue(from), map));
         }
+#pragma warning restore SYSLIB0050
 
         static object MapValue(object value, Dictionary<object, object> map)
         {

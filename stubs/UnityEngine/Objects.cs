@@ -14,9 +14,9 @@ namespace UnityEngine
         public virtual string name { get { return _name; } set { _name = value; } }
 
         /// <summary>A destroyed object compares equal to null, as in the engine.</summary>
-        internal virtual bool IsDestroyed { get { return destroyed; } }
+        internal virtual bool IsGone { get { return destroyed; } }
 
-        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.IsDestroyed; }
+        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.IsGone; }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -101,7 +101,7 @@ namespace UnityEngine
         public Transform transform { get { return owner.transform; } }
         public string tag { get { return owner.tag; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        internal override bool IsDestroyed { get { return destroyed || owner == null || owner.destroyed; } }
+        internal override bool IsGone { get { return destroyed || owner == null || owner.destroyed; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public bool CompareTag(string t) { return owner.CompareTag(t); }
