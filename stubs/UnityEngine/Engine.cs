@@ -65,7 +65,7 @@ namespace UnityEngine
             {
                 if (t.due > Time.realtimeSinceStartup) continue;
                 timers.Remove(t);
-                if (ReferenceEquals(t.owner, null) || t.owner != null) t.action();
+                if (ReferenceEquals(t.owner, null) || t.owner != null) t.action(); // no owner, or one not destroyed
             }
             foreach (Routine r in routines.ToArray())
                 if (r.due <= Time.realtimeSinceStartup && routines.Contains(r)) Step(r);
@@ -96,6 +96,7 @@ namespace UnityEngine
                 if (child.gameObject.activeSelf) Activated(child.gameObject);
         }
 
+        /// <summary>Coroutines stop on objects that are no longer active, as in the engine.</summary>
         internal static void Deactivated(GameObject go)
         {
             routines.RemoveAll(r => r.owner == null || !r.owner.gameObject.activeInHierarchy);
