@@ -54,6 +54,17 @@ public class Scene
         return a;
     }
 
+    /// <summary>
+    /// The panel's top animator on a grandchild, beside the DeactiveObject that its hide clip calls:
+    /// DeactiveObject switches off its grandparent, the panel.
+    /// </summary>
+    static Animator TopAnimator(MonoBehaviour panel, string hideMethod)
+    {
+        GameObject top = Obj("Top anim", Obj("Top", panel.transform).transform);
+        top.AddComponent<DeactiveObject>();
+        return PanelAnimator(top, hideMethod, 0.5f);
+    }
+
     static ArrowAlphaEffect Fade(string name, Transform parent, float from, float to)
     {
         ArrowAlphaEffect fade = Obj(name, parent, typeof(RectTransform), typeof(Image)).AddComponent<ArrowAlphaEffect>();
@@ -177,13 +188,10 @@ public class Scene
 
     void BuildPanels()
     {
-        // Menu: its DeactiveObject sits on a grandchild, with the top animator whose hide clip calls it.
         menu = Add<Menu_Panel>("Menu panel");
         core.Menu_panel = menu;
-        GameObject menuTop = Obj("Top anim", Obj("Top", menu.transform).transform);
-        menuTop.AddComponent<DeactiveObject>();
-        menu.anim_top_panel = PanelAnimator(menuTop, "AnimFinishForMenu_to_play", 0.5f);
-        core.menu_best_score_label = Label("Best", menuTop.transform);
+        menu.anim_top_panel = TopAnimator(menu, "AnimFinishForMenu_to_play");
+        core.menu_best_score_label = Label("Best", menu.anim_top_panel.transform);
         GameObject menuButtons = Obj("Buttons", menu.transform);
         menu.anim_buttons = PanelAnimator(menuButtons, null, 0);
         GameObject menuAds = Obj("Ads", menu.transform);
@@ -201,16 +209,15 @@ public class Scene
         for (int i = 1; i <= 5; i++)
             menu.listUrlsBuffer.Add(new AdsBanners { url = "https://example.com/game-" + i, name_img = new Sprite("game " + i) });
 
-        // Play: the same grandchild layout; the exit fade covers the panel while it hides.
+        // Play: the exit fade covers the panel while it hides.
         play = Add<Play_Panel>("Play panel");
         core.Play_panel = play;
-        GameObject playTop = Obj("Top anim", Obj("Top", play.transform).transform);
-        playTop.AddComponent<DeactiveObject>();
-        play.anim_top_panel = PanelAnimator(playTop, "AnimFinishForPlay_to_menu", 0.5f);
-        core.score_label = Label("Score", playTop.transform);
-        core.best_score_label = Label("Best", playTop.transform);
-        core.rotate_score_label = Label("Rotations", playTop.transform);
-        core.InfinitySign = Obj("Infinity sign", playTop.transform, typeof(RectTransform)).AddComponent<Image>();
+        play.anim_top_panel = TopAnimator(play, "AnimFinishForPlay_to_menu");
+        Transform playTop = play.anim_top_panel.transform;
+        core.score_label = Label("Score", playTop);
+        core.best_score_label = Label("Best", playTop);
+        core.rotate_score_label = Label("Rotations", playTop);
+        core.InfinitySign = Obj("Infinity sign", playTop, typeof(RectTransform)).AddComponent<Image>();
         core.InfinitySign.gameObject.SetActive(false);
         GameObject playButtons = Obj("Buttons", play.transform);
         play.anim_buttons = PanelAnimator(playButtons, null, 0);
@@ -271,8 +278,8 @@ public class Scene
         Button b = buttons.FirstOrDefault(x => x.name == name && x.panel == top && x.obj.activeInHierarchy
                                                && (name != "banner" || x.obj.GetComponent<Image>() == Banner(arg)));
         if (b == null) return "no button '" + name + "' on screen";
-        foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(b.obj)) h.OnPointerDown(new PointerEventData());
-        foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>(b.obj)) h.OnPointerUp(new PointerEventData());
+        b.obj.GetComponent<IPointerDownHandler>()?.OnPointerDown(new PointerEventData());
+        b.obj.GetComponent<IPointerUpHandler>()?.OnPointerUp(new PointerEventData());
         b.click(arg);
         return null;
     }
@@ -280,11 +287,6 @@ public class Scene
     Image Banner(int n)
     {
         return n == 1 ? menu.banner_1 : n == 2 ? menu.banner_2 : n == 3 ? menu.banner_3 : null;
-    }
-
-    static IEnumerable<T> Handlers<T>(GameObject go)
-    {
-        return new[] { go.GetComponent<T>() }.Where(h => h != null);
     }
 
     public FigureGroup SlotByName(string name)
