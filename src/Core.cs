@@ -170,13 +170,13 @@ public class Core : MonoBehaviour
 		GeneratorMap.GetInstance().InitRandomStartMap();
 		GeneratorMap.GetInstance().ClearMap(false);
         GeneratorMap.GetInstance().ShadowMap(false);
+		// Resetting score to zero before UpdateGameScoreGUI keeps the score effect from playing,
+		// because it runs only for a nonzero score.
+		score = 0;
 		GeneratorMap.GetInstance().figure_group_left.ClearFigure();
 		GeneratorMap.GetInstance().figure_group_bottom.ClearFigure();
 		GeneratorMap.GetInstance().figure_group_right.ClearFigure();
 		GeneratorMap.GetInstance().currentColorMap = GeneratorMap.ColorNode.LIME;
-		// Resetting score to zero before UpdateGameScoreGUI keeps the score effect from playing,
-		// because it runs only for a nonzero score.
-		score = 0;
         if(rotation_cnt <= 0)
             this.plus.gameObject.SetActive(true);
         else

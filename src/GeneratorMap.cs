@@ -783,9 +783,7 @@ public class GeneratorMap : MonoBehaviour {
                         }
                         cnt_combo++;
                     }
-                    // The right-hand neighbour on the left scan is bounded by < 9, not <= 9, so it
-                    // never reaches column 9.
-                    if (fp.x - i + 1 < 9 && mapNodes[fp.x - i + 1, fp.y].isLock)
+                    if (fp.x - i + 1 <= 9 && mapNodes[fp.x - i + 1, fp.y].isLock)
                     {
                         mapNodes[fp.x - i + 1, fp.y].colorNode = ColorNode.NONE;
                         if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x - i + 1, fp.y]))

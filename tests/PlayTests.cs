@@ -106,6 +106,13 @@ public class PlayTests
         Assert.Equal("..........", s.BoardRow(5));
         Assert.Equal("13", s.core.score_label.text);
 
+        rows = Play.Open10();
+        rows[4] = "rrrrrrrr.#";
+        s = Play.Resume(rows, 0, Form.DOT, Form.DOT, Form.DOT);
+        Play.Do(s, "drag left 8 5");
+        Assert.Equal("..........", s.BoardRow(5));
+        Assert.Equal("13", s.core.score_label.text); // as its mirror #.rrrrrrrr scores
+
         rows = Play.Open10().Select(r => "....r.....").ToArray();
         rows[4] = "rrrr.rrrrr";
         rows = Play.Set(rows, 3, 9, '#');
@@ -230,15 +237,16 @@ public class PlayTests
     [Fact]
     public void Retry_deals_a_new_board_and_pieces_with_score_zero()
     {
-        Scene s = Play.Resume(Play.Diagonal(), 20, Form.DOT, Form.CUBE_2x2, Form.CUBE_2x2);
+        Scene s = Play.Resume(Play.Diagonal(), 450, Form.DOT, Form.CUBE_2x2, Form.CUBE_2x2);
         Play.Do(s, "drag left 2 2");
+        Assert.Equal("451", s.core.score_label.text);
         Play.Do(s, "click retry");
         string screen = s.Screen();
         Assert.StartsWith("panels: play\n", screen);
         Assert.Equal("0", s.core.score_label.text);
         Assert.All(Enumerable.Range(3, 4), y => Assert.Equal("##....", s.BoardRow(y).Substring(0, 2) + s.BoardRow(y).Substring(3, 4)));
         Assert.Equal("##########", s.BoardRow(0));
-        Assert.DoesNotContain(Form.NONE, new[] { s.left.current, s.bottom.current, s.right.current });
+        Assert.All(new[] { s.left.current, s.bottom.current, s.right.current }, f => Assert.InRange(f, Form.CUBE_2x2, Form.DOT));
         Assert.DoesNotContain("board dimmed", screen);
     }
 
