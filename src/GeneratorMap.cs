@@ -176,6 +176,8 @@ public class GeneratorMap : MonoBehaviour {
                 if (mapNodesEmpty[j, i])
                 {
                     el.ChangeColor(ColorNode.NONE);
+                    el.isLock = false;
+                    el.isBusy = false;
                 }
                 else
                 {
@@ -888,7 +890,8 @@ public class GeneratorMap : MonoBehaviour {
         }
         // The score is added before the animation finishes. The game-over check runs only when the
         // coroutine ends, after the cells have been freed.
-        StartCoroutine(AnimateExplosion());
+        StartCoroutine(AnimateExplosion(listCandodateAnimation));
+        listCandodateAnimation = new List<NodeElement>();
         Core.GetInstance().score += cnt_combo;
         if (Core.GetInstance().score >= Core.GetInstance().best_score)
         {
@@ -904,7 +907,7 @@ public class GeneratorMap : MonoBehaviour {
     /// the node and the row above and the row below. For example, 20 cells take about 0.6 s. iter
     /// never affects the output.
     /// </summary>
-    IEnumerator AnimateExplosion() // listCandodateAnimation
+    IEnumerator AnimateExplosion(List<NodeElement> listCandodateAnimation)
     {
         int iter = 0;
 
@@ -957,8 +960,8 @@ public class GeneratorMap : MonoBehaviour {
         }
 
 
-        // The list has to be emptied before the next clear, or nodes from this clear would be
-        // animated again.
+        // Each clear animates its own list: RowOrLineComplete hands it over and starts a new one,
+        // so a clear made meanwhile does not animate and free these nodes again.
         listCandodateAnimation.Clear();
         CalcShadowMap();
 

@@ -66,6 +66,7 @@ public class GoogleAdMobManager : MonoBehaviour {
 
     public void CreateBannerCustomPos(int _x, int _y) {
 
+        if (PlayerPrefs.GetInt("Ads") == 1) { return; }
         if (banner1 != null) {
             BannerShow(_x, _y);
             return;
@@ -100,6 +101,7 @@ public class GoogleAdMobManager : MonoBehaviour {
     }
 
     public void BannerDestrouy () {
+        if (banner1 == null) { return; }
         SA_Singleton<AndroidAdMobController>.Instance.DestroyBanner (banner1.id);
         banner1 = null;
     }
@@ -120,6 +122,7 @@ public class GoogleAdMobManager : MonoBehaviour {
     private void OnInterstisialsClosed() {
         BannerShow();
         IsInterstisialsAdOpen = false;
+        IsInterstisialsAdReady = false;
         SA_Singleton<AndroidAdMobController>.Instance.LoadInterstitialAd();
     }
 }

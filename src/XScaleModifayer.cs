@@ -25,7 +25,8 @@ public class XScaleModifayer : MonoBehaviour
 		float new_size = (Screen.width / 100.0f) * XMaxSize;
 		if(bounds.width < new_size && this.scaleDownOnly == true)
 			return;
-		// Zero-width bounds divide by zero here.
+		if(bounds.width == 0)
+			return;
 		var newScaling = new_size / bounds.width;
 		transform.localScale = transform.localScale * newScaling;
 	}

@@ -94,6 +94,17 @@ public class PlayTests
         Assert.Equal("#.........", s.BoardRow(4));
         Assert.Equal("12", s.core.score_label.text);
         Assert.True(s.map.mapNodes[0, 4].GetComponent<ShadowNode>().top_center.enabled);
+
+        // A column cleared while the lines before it still blow up keeps the piece cell beside it.
+        rows = Play.Open10().Select(r => "r....rrrrr").ToArray();
+        rows[0] = "rrrrr.....";
+        s = Play.Resume(rows, 0, Form.LINE_5_HORISONTAL, Form.LINE_2_HORISONTAL, Form.DOT);
+        s.Drag("left", 7, 9);
+        Engine.Run(1.1f);
+        s.Drag("bottom", 1, 9);
+        Engine.Run(3);
+        Assert.Equal(".l........", s.BoardRow(9));
+        Assert.True(s.map.mapNodes[1, 9].isBusy);
     }
 
     [Fact]
