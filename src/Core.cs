@@ -59,7 +59,6 @@ public class Core : MonoBehaviour
 
 	//
 	private static Core				instance				= null;
-    private int                     zxc;
 
     public List<BuyData>            listPaymentsId          = new List<BuyData>();
 
@@ -157,7 +156,7 @@ public class Core : MonoBehaviour
 	public void RemoveAd_btn ()
 	{
 		SoundController.instance.PlaySingle(SoundController.SingleType.MENU_CLICK);
-		GoogleBillingManager.purchase("remove_ad");
+		GoogleBillingManager.purchase(GoogleBillingManager.PURCHAS_REMOVE_ADS);
 	}
 	
 	//КНОПКА В Игровой панели РЕСТАРТ
@@ -343,10 +342,10 @@ public class Core : MonoBehaviour
 	
 	public void ShopBuySuccess(string _p_id)
 	{
-		int _get_bays = Payments_getRotationsById(_p_id);
+		int _rotations = Payments_getRotationsById(_p_id);
 		// An unknown id yields 0 and grants nothing.
-		if(_get_bays > 0){
-			rotation_cnt += _get_bays;
+		if(_rotations > 0){
+			rotation_cnt += _rotations;
 			plus.gameObject.SetActive(false);
 			SaveManager.GetInstance().SM_setRotations(rotation_cnt);
 			UpdateRotationGUI();
@@ -370,7 +369,7 @@ public class Core : MonoBehaviour
 		// Writes best_score to storage as it stands on every update.
 		SaveManager.GetInstance().SM_setBestScore(best_score);
 		if(score != 0){
-			EffectsScore.myAdres.ScoreUpdate();
+			EffectsScore.instance.ScoreUpdate();
 		}
 	}
 

@@ -8,7 +8,7 @@ public class EffectsScore : MonoBehaviour {
 		/// <summary>
 		/// Set by the most recent Awake. Core reaches the effect through this field.
 		/// </summary>
-		public static EffectsScore myAdres;
+		public static EffectsScore instance;
 		public GameObject Effects;
 		public Animator animator;
 
@@ -17,16 +17,16 @@ public class EffectsScore : MonoBehaviour {
 
 		void Awake ()
 		{
-			myAdres = this;
+			instance = this;
 		}
 		public void ScoreUpdate()
 		{
-			GameObject newObject = (GameObject) Instantiate(Effects);
+			Instantiate(Effects);
 		
 			// A second effect at a fixed world position spawns when score equals or passes the
 			// best score, including a tie.
 			if (Core.GetInstance().best_score <= Core.GetInstance().score){
-			GameObject newObject2  = (GameObject) Instantiate (Effects,new Vector3(1.59f,3.32f,0.0f), Effects.transform.rotation);}
+			Instantiate (Effects,new Vector3(1.59f,3.32f,0.0f), Effects.transform.rotation);}
 		}
 
 
