@@ -191,7 +191,7 @@ public class FigureGroup : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// For each cell, ChackLineOrRowComplete returns 1 for a completed row, 2 for a completed
+	/// For each cell, CheckLineOrRowComplete returns 1 for a completed row, 2 for a completed
 	/// column and 3 for both. The same cell may be recorded once in each list.
 	/// </summary>
 	void FigureInitSet(NodeElement _start_el) {
@@ -208,7 +208,7 @@ public class FigureGroup : MonoBehaviour {
 			GeneratorMap.GetInstance().mapNodes[x_act_pos, y_act_pos].ChangeColor(currentColorNode); // анимированно меняем спрайт метки в соответствии с цветом фигуры
 
 			// проверяем, не заполнится ли текущая позиция на сетке (строка / столбец)
-			int row_col = GeneratorMap.GetInstance().ChackLineOrRowComplete(x_act_pos, y_act_pos);
+			int row_col = GeneratorMap.GetInstance().CheckLineOrRowComplete(x_act_pos, y_act_pos);
 			if (row_col == 1) {
 				// сохраняем в списки координаты строки
 				listCompleteRows.Add(new FigurePos(x_act_pos, y_act_pos));

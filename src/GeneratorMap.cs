@@ -83,7 +83,7 @@ public class GeneratorMap : MonoBehaviour {
     
     static GeneratorMap instance;
 
-    List<NodeElement> listCandodateAnimation = new List<NodeElement>();
+    List<NodeElement> listCandidateAnimation = new List<NodeElement>();
 
 
     public static GeneratorMap GetInstance()
@@ -225,7 +225,7 @@ public class GeneratorMap : MonoBehaviour {
     /// A new board colour is chosen only when all three slots are empty. Range(2, 9) covers GREEN
     /// up to RED and leaves out NONE and GREY.
     /// </summary>
-    public void ChackChangeColorMap()
+    public void CheckChangeColorMap()
     {
         if (!figure_group_left.isActive && !figure_group_bottom.isActive && !figure_group_right.isActive)
         {
@@ -350,12 +350,12 @@ public class GeneratorMap : MonoBehaviour {
     /// </summary>
     public void GenerateReservFigure(string _s_figure)
     {
-        string[] mass_s = _s_figure.Split(new string[] { "^" }, StringSplitOptions.RemoveEmptyEntries);
-        FigureGroup.FigureForm f_left = (FigureGroup.FigureForm)int.Parse(mass_s[0]);
-        FigureGroup.FigureForm f_bottom = (FigureGroup.FigureForm)int.Parse(mass_s[1]);
-        FigureGroup.FigureForm f_right = (FigureGroup.FigureForm)int.Parse(mass_s[2]);
+        string[] parts = _s_figure.Split(new string[] { "^" }, StringSplitOptions.RemoveEmptyEntries);
+        FigureGroup.FigureForm f_left = (FigureGroup.FigureForm)int.Parse(parts[0]);
+        FigureGroup.FigureForm f_bottom = (FigureGroup.FigureForm)int.Parse(parts[1]);
+        FigureGroup.FigureForm f_right = (FigureGroup.FigureForm)int.Parse(parts[2]);
 
-        ChackChangeColorMap();
+        CheckChangeColorMap();
 
         // Above 700 points each shape gets a random colour from Range(2, 9), GREEN up to RED. At
         // 700 or below, all three use the board colour.
@@ -401,14 +401,14 @@ public class GeneratorMap : MonoBehaviour {
     /// </summary>
     public void GenerateReservMap(string _s_map)
     {
-        string[] mass_s = _s_map.Split(new string[] { "^" }, StringSplitOptions.RemoveEmptyEntries);
-        int num_s = 0;
+        string[] parts = _s_map.Split(new string[] { "^" }, StringSplitOptions.RemoveEmptyEntries);
+        int index = 0;
 
         for (int i = 0; i < 10; i++)
         {
             for (int j = 0; j < 10; j++)
             {
-                ColorNode current_color = (ColorNode)(int.Parse(mass_s[num_s]));
+                ColorNode current_color = (ColorNode)(int.Parse(parts[index]));
                 mapNodes[j, i].ChangeColor(current_color);
 
                 if (current_color == ColorNode.NONE)
@@ -426,7 +426,7 @@ public class GeneratorMap : MonoBehaviour {
                     mapNodes[j, i].isBusy = true;
                     mapNodes[j, i].isLock = false;
                 }
-                num_s++;
+                index++;
             }
         }
         CalcShadowMap();
@@ -442,7 +442,7 @@ public class GeneratorMap : MonoBehaviour {
         // Set to 3 before the colour check and before dealing, so all three slots count as
         // pending.
         count_figure_candidate = 3;
-        ChackChangeColorMap();
+        CheckChangeColorMap();
 
         // получим фигуры для всех трех
         figure_group_left.currentColorNode = (ColorNode)UnityEngine.Random.Range(2, 9);
@@ -541,10 +541,10 @@ public class GeneratorMap : MonoBehaviour {
         // проверить если нет ходов закончить игру
         if (Core.GetInstance().rotation_cnt <= 0)
         {
-            bool indentity = GeneratorMap.GetInstance().VerifyIdentityToGameOver();
+            bool identity = GeneratorMap.GetInstance().VerifyIdentityToGameOver();
             bool rotate = GeneratorMap.GetInstance().VerifyRotateToGameOver();
 
-            if (indentity && !rotate)
+            if (identity && !rotate)
             {
                 Core.GetInstance().MissingRotations();
             }
@@ -557,7 +557,7 @@ public class GeneratorMap : MonoBehaviour {
     /// caller can tell them apart. Locked walls count as busy, so a wall never stops a line from
     /// filling.
     /// </summary>
-    public int ChackLineOrRowComplete(int _el_x, int _el_y)
+    public int CheckLineOrRowComplete(int _el_x, int _el_y)
     {
         int count_line = 1;
         int count_row = 2;
@@ -770,27 +770,27 @@ public class GeneratorMap : MonoBehaviour {
                     // AnimateExplosion clears them, so a wall caught next to a cleared cell still
                     // reads as isLock while its own neighbours are scanned.
                     mapNodes[fp.x - i, fp.y].colorNode = ColorNode.NONE;
-                    if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x - i, fp.y]))
+                    if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x - i, fp.y]))
                     {
-                        listCandodateAnimation.Add(mapNodes[fp.x - i, fp.y]);
+                        listCandidateAnimation.Add(mapNodes[fp.x - i, fp.y]);
                     }
 
                     cnt_combo++;
                     if (fp.x - i - 1 >= 0 && mapNodes[fp.x - i - 1, fp.y].isLock)
                     {
                         mapNodes[fp.x - i - 1, fp.y].colorNode = ColorNode.NONE;
-                        if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x - i - 1, fp.y]))
+                        if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x - i - 1, fp.y]))
                         {
-                            listCandodateAnimation.Add(mapNodes[fp.x - i - 1, fp.y]);
+                            listCandidateAnimation.Add(mapNodes[fp.x - i - 1, fp.y]);
                         }
                         cnt_combo++;
                     }
                     if (fp.x - i + 1 <= 9 && mapNodes[fp.x - i + 1, fp.y].isLock)
                     {
                         mapNodes[fp.x - i + 1, fp.y].colorNode = ColorNode.NONE;
-                        if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x - i + 1, fp.y]))
+                        if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x - i + 1, fp.y]))
                         {
-                            listCandodateAnimation.Add(mapNodes[fp.x - i + 1, fp.y]);
+                            listCandidateAnimation.Add(mapNodes[fp.x - i + 1, fp.y]);
                         }
                         cnt_combo++;
                     }
@@ -798,27 +798,27 @@ public class GeneratorMap : MonoBehaviour {
                 if (fp.x + i <= 9 && !mapNodes[fp.x + i, fp.y].isLock && mapNodes[fp.x + i, fp.y].isBusy)
                 {
                     mapNodes[fp.x + i, fp.y].colorNode = ColorNode.NONE;
-                    if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x + i, fp.y]))
+                    if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x + i, fp.y]))
                     {
-                        listCandodateAnimation.Add(mapNodes[fp.x + i, fp.y]);
+                        listCandidateAnimation.Add(mapNodes[fp.x + i, fp.y]);
                     }
 
                     cnt_combo++;
                     if (fp.x + i + 1 <= 9 && mapNodes[fp.x + i + 1, fp.y].isLock)
                     {
                         mapNodes[fp.x + i + 1, fp.y].colorNode = ColorNode.NONE;
-                        if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x + i + 1, fp.y]))
+                        if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x + i + 1, fp.y]))
                         {
-                            listCandodateAnimation.Add(mapNodes[fp.x + i + 1, fp.y]);
+                            listCandidateAnimation.Add(mapNodes[fp.x + i + 1, fp.y]);
                         }
                         cnt_combo++;
                     }
                     if (fp.x + i - 1 >= 0 && mapNodes[fp.x + i - 1, fp.y].isLock)
                     {
                         mapNodes[fp.x + i - 1, fp.y].colorNode = ColorNode.NONE;
-                        if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x + i - 1, fp.y]))
+                        if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x + i - 1, fp.y]))
                         {
-                            listCandodateAnimation.Add(mapNodes[fp.x + i - 1, fp.y]);
+                            listCandidateAnimation.Add(mapNodes[fp.x + i - 1, fp.y]);
                         }
                         cnt_combo++;
                     }
@@ -833,18 +833,18 @@ public class GeneratorMap : MonoBehaviour {
                 if (fp.y - i >= 0 && !mapNodes[fp.x, fp.y - i].isLock && mapNodes[fp.x, fp.y - i].isBusy)
                 {
                     mapNodes[fp.x, fp.y - i].colorNode = ColorNode.NONE;
-                    if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x, fp.y - i]))
+                    if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x, fp.y - i]))
                     {
-                        listCandodateAnimation.Add(mapNodes[fp.x, fp.y - i]);
+                        listCandidateAnimation.Add(mapNodes[fp.x, fp.y - i]);
                     }
 
                     cnt_combo++;
                     if (fp.y - i - 1 >= 0 && mapNodes[fp.x, fp.y - i - 1].isLock)
                     {
 
-                        mapNodes[fp.x, fp.y - i - 1].colorNode = ColorNode.NONE; if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x, fp.y - i - 1]))
+                        mapNodes[fp.x, fp.y - i - 1].colorNode = ColorNode.NONE; if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x, fp.y - i - 1]))
                         {
-                            listCandodateAnimation.Add(mapNodes[fp.x, fp.y - i - 1]);
+                            listCandidateAnimation.Add(mapNodes[fp.x, fp.y - i - 1]);
                         }
 
                         cnt_combo++;
@@ -852,36 +852,36 @@ public class GeneratorMap : MonoBehaviour {
                     if (fp.y - i + 1 <= 9 && mapNodes[fp.x, fp.y - i + 1].isLock)
                     {
 
-                        mapNodes[fp.x, fp.y - i + 1].colorNode = ColorNode.NONE; if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x, fp.y - i + 1]))
+                        mapNodes[fp.x, fp.y - i + 1].colorNode = ColorNode.NONE; if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x, fp.y - i + 1]))
                         {
-                            listCandodateAnimation.Add(mapNodes[fp.x, fp.y - i + 1]);
+                            listCandidateAnimation.Add(mapNodes[fp.x, fp.y - i + 1]);
                         }
                         cnt_combo++;
                     }
                 }
                 if (fp.y + i <= 9 && !mapNodes[fp.x, fp.y + i].isLock && mapNodes[fp.x, fp.y + i].isBusy)
                 {
-                    mapNodes[fp.x, fp.y + i].colorNode = ColorNode.NONE; if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x, fp.y + i]))
+                    mapNodes[fp.x, fp.y + i].colorNode = ColorNode.NONE; if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x, fp.y + i]))
                     {
-                        listCandodateAnimation.Add(mapNodes[fp.x, fp.y + i]);
+                        listCandidateAnimation.Add(mapNodes[fp.x, fp.y + i]);
                     }
 
                     cnt_combo++;
                     if (fp.y + i + 1 <= 9 && mapNodes[fp.x, fp.y + i + 1].isLock)
                     {
 
-                        mapNodes[fp.x, fp.y + i + 1].colorNode = ColorNode.NONE; if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x, fp.y + i + 1]))
+                        mapNodes[fp.x, fp.y + i + 1].colorNode = ColorNode.NONE; if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x, fp.y + i + 1]))
                         {
-                            listCandodateAnimation.Add(mapNodes[fp.x, fp.y + i + 1]);
+                            listCandidateAnimation.Add(mapNodes[fp.x, fp.y + i + 1]);
                         }
                         cnt_combo++;
                     }
                     if (fp.y + i - 1 >= 0 && mapNodes[fp.x, fp.y + i - 1].isLock)
                     {
 
-                        mapNodes[fp.x, fp.y + i - 1].colorNode = ColorNode.NONE; if (!IsNodePosContineInList(listCandodateAnimation, mapNodes[fp.x, fp.y + i - 1]))
+                        mapNodes[fp.x, fp.y + i - 1].colorNode = ColorNode.NONE; if (!IsNodePosContainedInList(listCandidateAnimation, mapNodes[fp.x, fp.y + i - 1]))
                         {
-                            listCandodateAnimation.Add(mapNodes[fp.x, fp.y + i - 1]);
+                            listCandidateAnimation.Add(mapNodes[fp.x, fp.y + i - 1]);
                         }
                         cnt_combo++;
                     }
@@ -890,8 +890,8 @@ public class GeneratorMap : MonoBehaviour {
         }
         // The score is added before the animation finishes. The game-over check runs only when the
         // coroutine ends, after the cells have been freed.
-        StartCoroutine(AnimateExplosion(listCandodateAnimation));
-        listCandodateAnimation = new List<NodeElement>();
+        StartCoroutine(AnimateExplosion(listCandidateAnimation));
+        listCandidateAnimation = new List<NodeElement>();
         Core.GetInstance().score += cnt_combo;
         if (Core.GetInstance().score >= Core.GetInstance().best_score)
         {
@@ -904,65 +904,56 @@ public class GeneratorMap : MonoBehaviour {
     /// <summary>
     /// Walks through the cleared nodes one every 0.03 s. For each node it plays a wall burst or a
     /// placement sound, starts the hide animation, frees the cell, and recalculates the shadows of
-    /// the node and the row above and the row below. For example, 20 cells take about 0.6 s. iter
-    /// never affects the output.
+    /// the node and the row above and the row below. For example, 20 cells take about 0.6 s.
     /// </summary>
-    IEnumerator AnimateExplosion(List<NodeElement> listCandodateAnimation)
+    IEnumerator AnimateExplosion(List<NodeElement> listCandidateAnimation)
     {
-        int iter = 0;
-
-        for (int i = 0; i < listCandodateAnimation.Count; i++)
+        for (int i = 0; i < listCandidateAnimation.Count; i++)
         {
-            if (iter == 0 || iter > 10)
+            if (listCandidateAnimation[i].isLock)
             {
-                iter = 0;
-            }
-
-            if (listCandodateAnimation[i].isLock)
-            {
-                GameObject eff = (GameObject)Instantiate(effect_wall_expl, new Vector3((listCandodateAnimation[i].map_pos_x * xOffset) - 2.33f, (listCandodateAnimation[i].map_pos_y * yOffset) - 2, 0), Quaternion.identity);
+                Instantiate(effect_wall_expl, new Vector3((listCandidateAnimation[i].map_pos_x * xOffset) - 2.33f, (listCandidateAnimation[i].map_pos_y * yOffset) - 2, 0), Quaternion.identity);
                 SoundController.GetInstance().PlaySingle(SoundController.SingleType.EXPLOSION);
             }
             else { SoundController.GetInstance().PlaySingle(SoundController.SingleType.FIGURE_PUT); }
 
-            listCandodateAnimation[i].GetComponent<Animator>().SetTrigger("hideTrigger");
-            listCandodateAnimation[i].isBusy = false;
-            listCandodateAnimation[i].isLock = false;
-            listCandodateAnimation[i].InitShadow();
+            listCandidateAnimation[i].GetComponent<Animator>().SetTrigger("hideTrigger");
+            listCandidateAnimation[i].isBusy = false;
+            listCandidateAnimation[i].isLock = false;
+            listCandidateAnimation[i].InitShadow();
 
-            if ((listCandodateAnimation[i].map_pos_y + 1) <= 9)
+            if ((listCandidateAnimation[i].map_pos_y + 1) <= 9)
             {
-                mapNodes[listCandodateAnimation[i].map_pos_x, listCandodateAnimation[i].map_pos_y + 1].InitShadow();
-                if (listCandodateAnimation[i].map_pos_x + 1 <= 9)
+                mapNodes[listCandidateAnimation[i].map_pos_x, listCandidateAnimation[i].map_pos_y + 1].InitShadow();
+                if (listCandidateAnimation[i].map_pos_x + 1 <= 9)
                 {
-                    mapNodes[listCandodateAnimation[i].map_pos_x + 1, listCandodateAnimation[i].map_pos_y + 1].InitShadow();
+                    mapNodes[listCandidateAnimation[i].map_pos_x + 1, listCandidateAnimation[i].map_pos_y + 1].InitShadow();
                 }
-                if (listCandodateAnimation[i].map_pos_x - 1 >= 0)
+                if (listCandidateAnimation[i].map_pos_x - 1 >= 0)
                 {
-                    mapNodes[listCandodateAnimation[i].map_pos_x - 1, listCandodateAnimation[i].map_pos_y + 1].InitShadow();
+                    mapNodes[listCandidateAnimation[i].map_pos_x - 1, listCandidateAnimation[i].map_pos_y + 1].InitShadow();
                 }
             }
-            if ((listCandodateAnimation[i].map_pos_y - 1) >= 0)
+            if ((listCandidateAnimation[i].map_pos_y - 1) >= 0)
             {
-                mapNodes[listCandodateAnimation[i].map_pos_x, listCandodateAnimation[i].map_pos_y - 1].InitShadow();
-                if (listCandodateAnimation[i].map_pos_x + 1 <= 9)
+                mapNodes[listCandidateAnimation[i].map_pos_x, listCandidateAnimation[i].map_pos_y - 1].InitShadow();
+                if (listCandidateAnimation[i].map_pos_x + 1 <= 9)
                 {
-                    mapNodes[listCandodateAnimation[i].map_pos_x + 1, listCandodateAnimation[i].map_pos_y - 1].InitShadow();
+                    mapNodes[listCandidateAnimation[i].map_pos_x + 1, listCandidateAnimation[i].map_pos_y - 1].InitShadow();
                 }
-                if (listCandodateAnimation[i].map_pos_x - 1 >= 0)
+                if (listCandidateAnimation[i].map_pos_x - 1 >= 0)
                 {
-                    mapNodes[listCandodateAnimation[i].map_pos_x - 1, listCandodateAnimation[i].map_pos_y - 1].InitShadow();
+                    mapNodes[listCandidateAnimation[i].map_pos_x - 1, listCandidateAnimation[i].map_pos_y - 1].InitShadow();
                 }
             }
 
-            iter++;
             yield return new WaitForSeconds(0.03f);
         }
 
 
         // Each clear animates its own list: RowOrLineComplete hands it over and starts a new one,
         // so a clear made meanwhile does not animate and free these nodes again.
-        listCandodateAnimation.Clear();
+        listCandidateAnimation.Clear();
         CalcShadowMap();
 
         CheckToGameOver();
@@ -971,14 +962,14 @@ public class GeneratorMap : MonoBehaviour {
 
     void AnimateExplosionEffect()
     {
-        for (int i = 0; i < listCandodateAnimation.Count; i++)
+        for (int i = 0; i < listCandidateAnimation.Count; i++)
         {
-            GameObject eff_expl = (GameObject)Instantiate(effect_expl, new Vector3((listCandodateAnimation[i].map_pos_x * xOffset) - 2.3f, (listCandodateAnimation[i].map_pos_y * yOffset) - 2, 0), Quaternion.identity);
+            Instantiate(effect_expl, new Vector3((listCandidateAnimation[i].map_pos_x * xOffset) - 2.3f, (listCandidateAnimation[i].map_pos_y * yOffset) - 2, 0), Quaternion.identity);
 
 
 
         }
-        listCandodateAnimation.Clear();
+        listCandidateAnimation.Clear();
     }
 
     /// <summary>
@@ -988,18 +979,18 @@ public class GeneratorMap : MonoBehaviour {
     /// </summary>
     public void CheckToGameOver()
     {
-        bool indentity = GeneratorMap.GetInstance().VerifyIdentityToGameOver();
+        bool identity = GeneratorMap.GetInstance().VerifyIdentityToGameOver();
         bool rotate = GeneratorMap.GetInstance().VerifyRotateToGameOver();
 
         // The board is saved before any game-over call, so a restored board matches the state that
         // was checked.
         SaveManager.GetInstance().SM_setMapReserv(false);
 
-        if (rotate && indentity)
+        if (rotate && identity)
         {
             Core.GetInstance().GameOver();
         }
-        else if (indentity && !rotate && Core.GetInstance().rotation_cnt <= 0)
+        else if (identity && !rotate && Core.GetInstance().rotation_cnt <= 0)
         {
             Core.GetInstance().MissingRotations();
         }
@@ -1132,7 +1123,7 @@ public class GeneratorMap : MonoBehaviour {
         return color_sprite_green_small;
     }
 
-    bool IsNodePosContineInList(List<NodeElement> _list, NodeElement _el)
+    bool IsNodePosContainedInList(List<NodeElement> _list, NodeElement _el)
     {
         foreach (NodeElement el in _list)
         {
