@@ -11,13 +11,13 @@ public class GoogleBillingManager : MonoBehaviour {
     public const string PURCHAS_50         = "pay_5";
     public const string PURCHAS_TEST       = "android.test.purchased";
 
-    private static bool ListnersAdded = false;
+    private static bool ListenersAdded = false;
 
     private static bool _isInited = false;
 
     public static void init() {
 
-        if (ListnersAdded) { return;  }
+        if (ListenersAdded) { return;  }
 
         AndroidInAppPurchaseManager.Instance.AddProduct(PURCHAS_REMOVE_ADS);
         AndroidInAppPurchaseManager.Instance.AddProduct(PURCHAS_1);
@@ -32,7 +32,7 @@ public class GoogleBillingManager : MonoBehaviour {
         AndroidInAppPurchaseManager.ActionBillingSetupFinished += OnBillingConnected;
 
         AndroidInAppPurchaseManager.Instance.LoadStore();
-        ListnersAdded = true;
+        ListenersAdded = true;
     }
 
     public static void purchase (string SKU) {
@@ -110,25 +110,25 @@ public class GoogleBillingManager : MonoBehaviour {
         AndroidInAppPurchaseManager.ActionBillingSetupFinished -= OnBillingConnected;
         if (result.isSuccess) {
             AndroidInAppPurchaseManager.Instance.RetrieveProducDetails();
-            AndroidInAppPurchaseManager.ActionRetrieveProducsFinished += OnRetrieveProductsFinised;
+            AndroidInAppPurchaseManager.ActionRetrieveProducsFinished += OnRetrieveProductsFinished;
         } 
     }
 
-    private static void OnRetrieveProductsFinised(BillingResult result) {
+    private static void OnRetrieveProductsFinished(BillingResult result) {
 
-        AndroidInAppPurchaseManager.ActionRetrieveProducsFinished -= OnRetrieveProductsFinised;
+        AndroidInAppPurchaseManager.ActionRetrieveProducsFinished -= OnRetrieveProductsFinished;
         if (result.isSuccess) {
             _isInited = true;
 
             foreach (GooglePurchaseTemplate purchase in AndroidInAppPurchaseManager.Instance.Inventory.Purchases) {
-                SKUApplay(purchase.SKU);
+                SKUApply(purchase.SKU);
             }
 
         } else {
         }
     }
 
-    private static void SKUApplay(string _SKU) {
+    private static void SKUApply(string _SKU) {
         if (_SKU == PURCHAS_1) {
             consume(PURCHAS_1);
 

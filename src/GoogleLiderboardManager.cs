@@ -5,18 +5,18 @@ public class GoogleLiderboardManager : MonoBehaviour {
     private const string LEADERBOARD_NAME = "leaderboard_best_scores";
     private const string LEADERBOARD_ID   = "YOUR_LEADERBOARD_ID";
 
-    public static GoogleLiderboardManager inctanse;
+    public static GoogleLiderboardManager instance;
 
     int score = 100;
     bool isConnect = false;
 
     public static GoogleLiderboardManager GetInstance() {
-        return inctanse;
+        return instance;
     }
 
     private void Awake() {
 
-        inctanse = this;
+        instance = this;
 
         GooglePlayConnection.ActionPlayerConnected += OnPlayerConnected;
         GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
@@ -125,7 +125,7 @@ public class GoogleLiderboardManager : MonoBehaviour {
         }
     }
 
-    void SighDialogComplete (AndroidDialogResult res) {
+    void SignDialogComplete (AndroidDialogResult res) {
         if (res == AndroidDialogResult.YES) {
             SA_Singleton<GooglePlayConnection>.Instance.Connect(SA_Singleton<GooglePlayManager>.Instance.deviceGoogleAccountList[0]);
         }

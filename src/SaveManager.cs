@@ -73,8 +73,8 @@ public class SaveManager : MonoBehaviour {
         PlayerPrefs.SetString("FigureReserv", _reserv);
     }
 
-    public void SM_setReservScore(int _rt) {
-        PlayerPrefs.SetInt("ScoreReserv", _rt);
+    public void SM_setReservScore(int _score) {
+        PlayerPrefs.SetInt("ScoreReserv", _score);
     }
 
     public int SM_getReservScore() {
