@@ -113,15 +113,15 @@ public class FigureGroup : MonoBehaviour {
 
 			ui_color_panel.gameObject.SetActive(false);
 
-			Vector3 tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			tmp.z = 0;
+			Vector3 pointerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			pointerPos.z = 0;
 			if (ui_color_panel.gameObject.activeSelf) ui_color_panel.gameObject.SetActive(false);
-			if (!isMagnite) tr.position = tmp + new Vector3 (0, 1, 0);
+			if (!isMagnite) tr.position = pointerPos + new Vector3 (0, 1, 0);
 
 			// The ray starts one unit above the touch point, the same offset the piece is drawn
 			// with, and casts 0.5 down against layer 8 only, so the cell under the lifted piece is
 			// picked rather than the one under the finger.
-			RaycastHit2D hit = Physics2D.Raycast(tmp + new Vector3 (0, 1, 0), -Vector2.up, 0.5f, (1 << 8));
+			RaycastHit2D hit = Physics2D.Raycast(pointerPos + new Vector3 (0, 1, 0), -Vector2.up, 0.5f, (1 << 8));
 			if (hit.collider != null) {
 				NodeElement hit_el = hit.collider.GetComponent<NodeElement>();
 				if (!hit.collider.CompareTag("Walls") && isFigureMagnite(hit_el)) {
@@ -130,7 +130,7 @@ public class FigureGroup : MonoBehaviour {
 				} else {
 					isMagnite = false;
 					start_element_magnite = null;
-					tr.position = tmp + new Vector3 (0, 1, 0);
+					tr.position = pointerPos + new Vector3 (0, 1, 0);
 					for (int i = 0; i < listInWorks.Count; i++) {
 						listInWorks[i].localPosition = listInitPosInWorks[i];
 					}
@@ -314,14 +314,14 @@ public class FigureGroup : MonoBehaviour {
 	public void InitFigure(FigureForm _form) {
 		// The offsets list from GetFigureAtForm is used by reference, not copied. The Clear calls
 		// in ClearForm and ClearFigure act on that same list.
-		FigureVariantStruct tmp = FigureVariant.GetFigureAtForm(_form);
+		FigureVariantStruct figure = FigureVariant.GetFigureAtForm(_form);
 
 		current = _form;															// сохраняем переданную фигуру в члене класса
-		currentFigureStruct = tmp;													// сохраняем полученную структуру в члене класса, чтобы считывать значения при клике на фигуре
-		listPosFigureElements = tmp.listFP;											// переносим списки координат меток данной фигуры в локальный список класса
+		currentFigureStruct = figure;												// сохраняем полученную структуру в члене класса, чтобы считывать значения при клике на фигуре
+		listPosFigureElements = figure.listFP;										// переносим списки координат меток данной фигуры в локальный список класса
 		coll2D.enabled = true;														// включаем коллайдер фигуры
-		coll2D.size = tmp.scaleColl2D;												// задаем размер коллайдера, который будет соответствовать новой фигуре	
-		nextRotateForm = tmp.nextRotateForm;										// задаем следующую конфигурацию фигуры для поворта по клику на фигуру
+		coll2D.size = figure.scaleColl2D;											// задаем размер коллайдера, который будет соответствовать новой фигуре	
+		nextRotateForm = figure.nextRotateForm;										// задаем следующую конфигурацию фигуры для поворта по клику на фигуру
 		// Build appends to listInWorks without clearing it, so the previous piece must already
 		// have been cleared.
 		Build();																	// выставляем фигуру на игровую доску
