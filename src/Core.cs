@@ -138,7 +138,7 @@ public class Core : MonoBehaviour
 	public void Rating_btn ()
 	{
 		SoundController.instance.PlaySingle(SoundController.SingleType.MENU_CLICK);
-		GoogleLiderboardManager.GetInstance().ConncetButtonPress();
+		GoogleLiderboardManager.GetInstance().ConnectButtonPress();
 	}
 	
 	public void Like_btn ()

@@ -100,7 +100,7 @@ public class GoogleAdMobManager : MonoBehaviour {
         banner1.Refresh ();
     }
 
-    public void BannerDestrouy () {
+    public void BannerDestroy () {
         if (banner1 == null) { return; }
         SA_Singleton<AndroidAdMobController>.Instance.DestroyBanner (banner1.id);
         banner1 = null;

@@ -37,7 +37,7 @@ public class GoogleLiderboardManager : MonoBehaviour {
         }
     }
 
-    public void ConncetButtonPress() {
+    public void ConnectButtonPress() {
         if (GooglePlayConnection.State != GPConnectionState.STATE_CONNECTED) {
             SA_Singleton<GooglePlayConnection>.Instance.Connect();
         } else {

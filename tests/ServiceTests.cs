@@ -87,7 +87,7 @@ public class ServiceTests
         Scene s = Play.Resume(Play.Diagonal(), 0, Form.DOT, Form.CUBE_2x2, Form.CUBE_2x2, () => PlayerPrefs.SetInt("Ads", 1));
         Play.Do(s, "drag left 2 2");
         Assert.Contains("game over", s.Screen());
-        s.ads.BannerDestrouy();
+        s.ads.BannerDestroy();
         s.ads.CreateBannerCustomPos(0, 0);
         Assert.Null(s.ads.banner1);
         Assert.False(Play.Said("ad: "));
