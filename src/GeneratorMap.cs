@@ -889,7 +889,8 @@ public class GeneratorMap : MonoBehaviour {
             }
         }
         // The score is added before the animation finishes. The game-over check runs only when the
-        // coroutine ends, after the cells have been freed.
+        // coroutine ends, after the cells have been freed. The coroutine keeps this clear's list and
+        // the next clear starts a new one, so a clear made meanwhile frees only its own cells.
         StartCoroutine(AnimateExplosion(listCandidateAnimation));
         listCandidateAnimation = new List<NodeElement>();
         Core.GetInstance().score += cnt_combo;
@@ -906,44 +907,44 @@ public class GeneratorMap : MonoBehaviour {
     /// placement sound, starts the hide animation, frees the cell, and recalculates the shadows of
     /// the node and the row above and the row below. For example, 20 cells take about 0.6 s.
     /// </summary>
-    IEnumerator AnimateExplosion(List<NodeElement> listCandidateAnimation)
+    IEnumerator AnimateExplosion(List<NodeElement> clearedNodes)
     {
-        for (int i = 0; i < listCandidateAnimation.Count; i++)
+        for (int i = 0; i < clearedNodes.Count; i++)
         {
-            if (listCandidateAnimation[i].isLock)
+            if (clearedNodes[i].isLock)
             {
-                Instantiate(effect_wall_expl, new Vector3((listCandidateAnimation[i].map_pos_x * xOffset) - 2.33f, (listCandidateAnimation[i].map_pos_y * yOffset) - 2, 0), Quaternion.identity);
+                Instantiate(effect_wall_expl, new Vector3((clearedNodes[i].map_pos_x * xOffset) - 2.33f, (clearedNodes[i].map_pos_y * yOffset) - 2, 0), Quaternion.identity);
                 SoundController.GetInstance().PlaySingle(SoundController.SingleType.EXPLOSION);
             }
             else { SoundController.GetInstance().PlaySingle(SoundController.SingleType.FIGURE_PUT); }
 
-            listCandidateAnimation[i].GetComponent<Animator>().SetTrigger("hideTrigger");
-            listCandidateAnimation[i].isBusy = false;
-            listCandidateAnimation[i].isLock = false;
-            listCandidateAnimation[i].InitShadow();
+            clearedNodes[i].GetComponent<Animator>().SetTrigger("hideTrigger");
+            clearedNodes[i].isBusy = false;
+            clearedNodes[i].isLock = false;
+            clearedNodes[i].InitShadow();
 
-            if ((listCandidateAnimation[i].map_pos_y + 1) <= 9)
+            if ((clearedNodes[i].map_pos_y + 1) <= 9)
             {
-                mapNodes[listCandidateAnimation[i].map_pos_x, listCandidateAnimation[i].map_pos_y + 1].InitShadow();
-                if (listCandidateAnimation[i].map_pos_x + 1 <= 9)
+                mapNodes[clearedNodes[i].map_pos_x, clearedNodes[i].map_pos_y + 1].InitShadow();
+                if (clearedNodes[i].map_pos_x + 1 <= 9)
                 {
-                    mapNodes[listCandidateAnimation[i].map_pos_x + 1, listCandidateAnimation[i].map_pos_y + 1].InitShadow();
+                    mapNodes[clearedNodes[i].map_pos_x + 1, clearedNodes[i].map_pos_y + 1].InitShadow();
                 }
-                if (listCandidateAnimation[i].map_pos_x - 1 >= 0)
+                if (clearedNodes[i].map_pos_x - 1 >= 0)
                 {
-                    mapNodes[listCandidateAnimation[i].map_pos_x - 1, listCandidateAnimation[i].map_pos_y + 1].InitShadow();
+                    mapNodes[clearedNodes[i].map_pos_x - 1, clearedNodes[i].map_pos_y + 1].InitShadow();
                 }
             }
-            if ((listCandidateAnimation[i].map_pos_y - 1) >= 0)
+            if ((clearedNodes[i].map_pos_y - 1) >= 0)
             {
-                mapNodes[listCandidateAnimation[i].map_pos_x, listCandidateAnimation[i].map_pos_y - 1].InitShadow();
-                if (listCandidateAnimation[i].map_pos_x + 1 <= 9)
+                mapNodes[clearedNodes[i].map_pos_x, clearedNodes[i].map_pos_y - 1].InitShadow();
+                if (clearedNodes[i].map_pos_x + 1 <= 9)
                 {
-                    mapNodes[listCandidateAnimation[i].map_pos_x + 1, listCandidateAnimation[i].map_pos_y - 1].InitShadow();
+                    mapNodes[clearedNodes[i].map_pos_x + 1, clearedNodes[i].map_pos_y - 1].InitShadow();
                 }
-                if (listCandidateAnimation[i].map_pos_x - 1 >= 0)
+                if (clearedNodes[i].map_pos_x - 1 >= 0)
                 {
-                    mapNodes[listCandidateAnimation[i].map_pos_x - 1, listCandidateAnimation[i].map_pos_y - 1].InitShadow();
+                    mapNodes[clearedNodes[i].map_pos_x - 1, clearedNodes[i].map_pos_y - 1].InitShadow();
                 }
             }
 
@@ -951,9 +952,6 @@ public class GeneratorMap : MonoBehaviour {
         }
 
 
-        // Each clear animates its own list: RowOrLineComplete hands it over and starts a new one,
-        // so a clear made meanwhile does not animate and free these nodes again.
-        listCandidateAnimation.Clear();
         CalcShadowMap();
 
         CheckToGameOver();
